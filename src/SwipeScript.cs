@@ -109,7 +109,7 @@ public class SwipeScript : MonoBehaviour {
         // "12.34K".
         if (PlayerPrefs.GetInt("totalCoins")>1000)
         {
-            totalCoins.text = PlayerPrefs.GetInt("totalCoins") / 1000 + "." + ((PlayerPrefs.GetInt("totalCoins") % 1000) / 10) + ("K").ToString();
+            totalCoins.text = PlayerPrefs.GetInt("totalCoins") / 1000 + "." + ((PlayerPrefs.GetInt("totalCoins") % 1000) / 10).ToString("00") + ("K").ToString();
         }
         else
         {

@@ -248,6 +248,7 @@ public class GameTests
 
     [Theory]
     [InlineData(1000, "1000")]
+    [InlineData(1050, "1.05K")]
     public void CoinsAboveAThousandShowInThousandsWithTwoDecimals(int coins, string shown)
     {
         PlayerPrefs.SetInt("totalCoins", coins);
