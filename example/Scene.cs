@@ -73,9 +73,13 @@ public static class Scene
             scorePanel.SetActive(true);
             swipe.RetryButton();
         });
-        foreach (string name in new[] { "Noads", "Share", "Rate", "Mg", "Sound", "Quit", "hideQuite" })
+        foreach (string name in new[] { "Noads", "Share", "Rate", "Mg", "Sound" })
         {
-            Press(name, name.StartsWith("Quit") || name.StartsWith("hide") ? quitPanel : menuPanel, () => events.ButtonClick(name));
+            Press(name, menuPanel, () => events.ButtonClick(name));
+        }
+        foreach (string name in new[] { "Quit", "hideQuite" })
+        {
+            Press(name, quitPanel, () => events.ButtonClick(name));
         }
         events.sound = GameObject.Find("Sound").GetComponent<Image>();
 

@@ -171,7 +171,7 @@ namespace UnityEngine
         {
             Time.time += Time.deltaTime;
             List<MonoBehaviour> behaviours = GameObject.all.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy && !b.started).ToList())
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy && !b.started))
             {
                 behaviour.started = true;
                 behaviour.SendMessage("Start");
