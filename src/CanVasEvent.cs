@@ -27,13 +27,18 @@ public class CanVasEvent : MonoBehaviour {
 	void Update () 
     {
         // Grease upgrade costs greaseValue squared times 75, so level 3 needs 675 coins. Badges
-        // are only turned on up to level 9.
+        // are only turned on up to level 9, and turned off above it.
         if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow((float)PlayerPrefs.GetInt("greaseValue"), 2) * 75))
         {
             if (PlayerPrefs.GetInt("greaseValue") <= 9)
             {
                 Marks[4].SetActive(true);
                 Marks[5].SetActive(true);
+            }
+            else
+            {
+                Marks[4].SetActive(false);
+                Marks[5].SetActive(false);
             }
         }
         else
@@ -50,6 +55,11 @@ public class CanVasEvent : MonoBehaviour {
 
                 Marks[2].SetActive(true);
                 Marks[3].SetActive(true);
+            }
+            else
+            {
+                Marks[2].SetActive(false);
+                Marks[3].SetActive(false);
             }
         }
         else

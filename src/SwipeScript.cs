@@ -115,7 +115,7 @@ public class SwipeScript : MonoBehaviour {
         {
             totalCoins.text =(PlayerPrefs.GetInt("totalCoins")).ToString();
         }
-        xpBar.fillAmount = count / (float)(PlayerPrefs.GetInt("Xp")*50);
+        xpBar.fillAmount = count / (float)PlayerPrefs.GetInt("ExpectedSwipes");
         xp.text = " X " + PlayerPrefs.GetInt("Xp").ToString();
         mytext.text = ("SWIPES LEFT : ") + numberofSwipes.ToString();
         float newPitch = Mathf.Abs(GetComponent<Rigidbody2D>().angularVelocity);
@@ -125,8 +125,9 @@ public class SwipeScript : MonoBehaviour {
         GameObject.Find("Sounds").GetComponent<AudioSource>().pitch = Mathf.Lerp(GameObject.Find("Sounds").GetComponent<AudioSource>().pitch, newPitch / 1500, Time.deltaTime);
         GameObject.Find("Sounds").GetComponent<AudioSource>().volume = newPitch / 3000;
         // Swiped is set by a valid swipe, so retry appears only after the player has flicked and
-        // the spinner has come to rest.
-        if(Swiped && GetComponent<Rigidbody2D>().angularVelocity==0)
+        // the spinner has come to rest. A torque wakes the body at once but turns it only at the
+        // next physics step, so sleep, not a zero velocity, tells that it has stopped.
+        if(Swiped && GetComponent<Rigidbody2D>().IsSleeping())
         {
             Swiped = false;
             numberofSwipes = 0;

@@ -40,12 +40,16 @@ public class Upgrade : MonoBehaviour {
         if (grease)
         {
             // Grease cost is level² × 75: 75 at level 1, 675 at level 3. The button is hidden when
-            // coins fall short and shown when affordable at level 9 or below.
+            // coins fall short or above level 9, and shown when affordable at level 9 or below.
             if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2))*75)
             {
                 if (PlayerPrefs.GetInt("greaseValue") <= 9)
                 {
                     upgradeButton.gameObject.SetActive(true);
+                }
+                else
+                {
+                    upgradeButton.gameObject.SetActive(false);
                 }
             }
             else
@@ -80,6 +84,10 @@ public class Upgrade : MonoBehaviour {
                 if (PlayerPrefs.GetInt("speedValue") <= 9)
                 {
                     upgradeButton.gameObject.SetActive(true);
+                }
+                else
+                {
+                    upgradeButton.gameObject.SetActive(false);
                 }
             }
             else

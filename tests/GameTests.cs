@@ -175,6 +175,15 @@ public class GameTests
         Assert.Equal(new[] { "GREASE LEVEL(2", "GREASE LEVEL(   )", "300", "10 -> 15" }, Upgrade(output, "Grease"));
         Assert.Null(Shown(output, "GreaseButton"));
         Assert.Null(Shown(output, "Mark4"));
+
+        // Level 10 is the last, though the coins would buy more.
+        PlayerPrefs.SetInt("totalCoins", 30000);
+        PlayerPrefs.SetInt("greaseValue", 9);
+        PlayerPrefs.SetInt("speedValue", 9);
+        output = Play("wait 0.02", "click GreaseButton", "click SpeedButton");
+
+        Assert.Equal(new[] { 10, 10 }, new[] { "greaseValue", "speedValue" }.Select(PlayerPrefs.GetInt));
+        Assert.All(new[] { "GreaseButton", "SpeedButton", "Mark2", "Mark4" }, name => Assert.Null(Shown(output, name)));
     }
 
     [Fact]

@@ -39,6 +39,12 @@ namespace UnityEngine
             angularVelocity += torque * Time.deltaTime / inertia;
         }
 
+        // The body sleeps once it stops. Here a torque turns it at once, so it wakes it at once too.
+        public bool IsSleeping()
+        {
+            return angularVelocity == 0f;
+        }
+
         // Turns, slows as Box2D damps, sleeps below 2 degrees a second, and passes every active
         // trigger once a full turn.
         internal void Step()
