@@ -28,7 +28,7 @@ public class CanVasEvent : MonoBehaviour {
     {
         // Grease upgrade costs greaseValue squared times 75, so level 3 needs 675 coins. Badges
         // are only turned on up to level 9, and turned off above it.
-        if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow((float)PlayerPrefs.GetInt("greaseValue"), 2) * 75))
+        if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2) * 75))
         {
             if (PlayerPrefs.GetInt("greaseValue") <= 9)
             {
@@ -48,7 +48,7 @@ public class CanVasEvent : MonoBehaviour {
         }
 
         // Speed upgrade costs speedValue squared times 50, so level 4 needs 800 coins.
-        if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow((float)PlayerPrefs.GetInt("speedValue"), 2) * 50))
+        if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow(PlayerPrefs.GetInt("speedValue"), 2) * 50))
         {
             if (PlayerPrefs.GetInt("speedValue") <= 9)
             {

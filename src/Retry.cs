@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 public class Retry : MonoBehaviour {
 
@@ -20,14 +19,14 @@ public class Retry : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("totalCoins") > 1000) {
 			// 12345 coins shows as 12.34K; the remainder is truncated, not rounded, and exactly
 			// 1000 stays unshortened.
-			totalCoins.text = PlayerPrefs.GetInt ("totalCoins")/1000+ "." + (PlayerPrefs.GetInt ("totalCoins") % 1000/10).ToString ("D2") + ("K").ToString ();
+			totalCoins.text = PlayerPrefs.GetInt ("totalCoins")/1000+ "." + (PlayerPrefs.GetInt ("totalCoins") % 1000/10).ToString ("D2") + "K";
 		} else {
 			totalCoins.text = PlayerPrefs.GetInt ("totalCoins").ToString ();
 		}
 		spins.text=SwipeScript.count.ToString();
 		coins.text=SwipeScript.count+"      "+PlayerPrefs.GetInt("Xp").ToString();
 		bestSpins.text=PlayerPrefs.GetInt("BestSpins").ToString();
-		xp.text=SwipeScript.count+" X ".ToString();
+		xp.text=SwipeScript.count+" X ";
 	}
 	void ShowAd(){
 		if(gameConfigs.mee){

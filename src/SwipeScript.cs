@@ -103,21 +103,21 @@ public class SwipeScript : MonoBehaviour {
         // spinner number.
         GetComponent<SpriteRenderer>().sprite = spinners[PlayerPrefs.GetInt("mySpinnerNumber")];
         spins.text = count.ToString();
-        rotationSpeed.text = (Mathf.Abs(Mathf.RoundToInt(GetComponent<Rigidbody2D>().angularVelocity)))+((" RPM").ToString ());
+        rotationSpeed.text = Mathf.Abs(Mathf.RoundToInt(GetComponent<Rigidbody2D>().angularVelocity)) + " RPM";
         
         // Strictly above 1000, so exactly 1000 is shown as "1000". For example, 12345 coins shows
         // "12.34K".
         if (PlayerPrefs.GetInt("totalCoins")>1000)
         {
-            totalCoins.text = PlayerPrefs.GetInt("totalCoins") / 1000 + "." + ((PlayerPrefs.GetInt("totalCoins") % 1000) / 10).ToString("00") + ("K").ToString();
+            totalCoins.text = PlayerPrefs.GetInt("totalCoins") / 1000 + "." + ((PlayerPrefs.GetInt("totalCoins") % 1000) / 10).ToString("00") + "K";
         }
         else
         {
-            totalCoins.text =(PlayerPrefs.GetInt("totalCoins")).ToString();
+            totalCoins.text = PlayerPrefs.GetInt("totalCoins").ToString();
         }
         xpBar.fillAmount = count / (float)PlayerPrefs.GetInt("ExpectedSwipes");
         xp.text = " X " + PlayerPrefs.GetInt("Xp").ToString();
-        mytext.text = ("SWIPES LEFT : ") + numberofSwipes.ToString();
+        mytext.text = "SWIPES LEFT : " + numberofSwipes.ToString();
         float newPitch = Mathf.Abs(GetComponent<Rigidbody2D>().angularVelocity);
         // The clamp at 3000 caps the target pitch at 2 and the volume at 1. Lerping by deltaTime
         // eases pitch changes instead of jumping.
@@ -131,7 +131,7 @@ public class SwipeScript : MonoBehaviour {
         {
             Swiped = false;
             numberofSwipes = 0;
-            reTry.gameObject.SetActive(true);
+            reTry.SetActive(true);
 
         }
         // Input is ignored once the round's swipes are used up or spinning has been disabled.
@@ -306,7 +306,7 @@ public class SwipeScript : MonoBehaviour {
                             // Arms the check in Update that opens the retry screen when the
                             // spinner stops.
                             Swiped = true;
-                            downObjects.gameObject.SetActive(false);
+                            downObjects.SetActive(false);
                             
                         }
                                 break;

@@ -41,7 +41,7 @@ public class Upgrade : MonoBehaviour {
         {
             // Grease cost is level² × 75: 75 at level 1, 675 at level 3. The button is hidden when
             // coins fall short or above level 9, and shown when affordable at level 9 or below.
-            if (PlayerPrefs.GetInt("totalCoins") >= (Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2))*75)
+            if (PlayerPrefs.GetInt("totalCoins") >= Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2)*75)
             {
                 if (PlayerPrefs.GetInt("greaseValue") <= 9)
                 {
@@ -56,14 +56,14 @@ public class Upgrade : MonoBehaviour {
             {
                 upgradeButton.gameObject.SetActive(false);
             }
-            upgrade.text = ((Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2))*75).ToString();
+            upgrade.text = (Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2)*75).ToString();
             if ((Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2)*75)>1000)
             {
                 // Float division keeps decimals: level 4 costs 1200, shown as "1.2k".
-                upgrade.text = ((Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2) * 75)/1000+("k").ToString() );
+                upgrade.text = Mathf.Pow(PlayerPrefs.GetInt("greaseValue"), 2) * 75 / 1000 + "k";
             }
             // Each grease level adds 5 to the displayed value, for example "5 -> 10".
-            fromto.text = ((PlayerPrefs.GetInt("fromgreaseValue")) +  " -> " + ((PlayerPrefs.GetInt("fromgreaseValue") + 5))).ToString();
+            fromto.text = PlayerPrefs.GetInt("fromgreaseValue") + " -> " + (PlayerPrefs.GetInt("fromgreaseValue") + 5);
             title.text = "GREASE LEVEL("+PlayerPrefs.GetInt("greaseValue").ToString();
             // Padding depends on how many digits the level has; only one or two digits are
             // handled.
@@ -97,10 +97,10 @@ public class Upgrade : MonoBehaviour {
             upgrade.text = (Mathf.Pow(PlayerPrefs.GetInt("speedValue"), 2)*50).ToString();
             if ((Mathf.Pow(PlayerPrefs.GetInt("speedValue"), 2)*50)>1000)
             {
-                upgrade.text = ((Mathf.Pow(PlayerPrefs.GetInt("speedValue"), 2) * 50)/1000+(("k").ToString ()));
+                upgrade.text = Mathf.Pow(PlayerPrefs.GetInt("speedValue"), 2) * 50 / 1000 + "k";
             }
             // The displayed speed grows by the current level each upgrade: 1, 2, 4, 7, 11...
-            fromto.text = ((PlayerPrefs.GetInt("fromspeedValue")) + " -> " + ((PlayerPrefs.GetInt("fromspeedValue") + PlayerPrefs.GetInt("speedValue") ))).ToString();
+            fromto.text = PlayerPrefs.GetInt("fromspeedValue") + " -> " + (PlayerPrefs.GetInt("fromspeedValue") + PlayerPrefs.GetInt("speedValue"));
             title.text = "SPEED SPINNER(" + PlayerPrefs.GetInt("speedValue");
             if (PlayerPrefs.GetInt("speedValue").ToString().Length == 1)
             {

@@ -41,7 +41,6 @@ namespace UnityEngine
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
 
         public static GameObject Find(string name)
         {

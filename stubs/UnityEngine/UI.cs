@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine's UI and SceneManagement modules, not Unity: the components that
+// A stand-in for the Unity engine's UI module, not Unity: the components that
 // the game's scripts set. A Button's click is wired by the host that builds the scene.
 namespace UnityEngine.UI
 {
@@ -15,14 +15,6 @@ namespace UnityEngine.UI
     }
 
     public class Button : Component
-    {
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    // Imported by Retry.cs, which calls nothing in it.
-    public class SceneManager
     {
     }
 }
