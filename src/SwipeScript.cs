@@ -76,7 +76,7 @@ public class SwipeScript : MonoBehaviour {
         {
             if (GameObject.Find("MenuPanel"))
             {
-                QuitPage.transform.localScale = new Vector3(1f, 1f, 1f);
+                QuitPage.transform.localScale = Vector3.one;
             }
             else
             {
