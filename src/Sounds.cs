@@ -18,11 +18,11 @@ public class Sounds : MonoBehaviour {
     }
     /// <summary>
     /// Spin sounds use this object's AudioSource, whose pitch and volume SwipeScript drives from
-    /// spin speed. audioint must be a valid index into myClips.
+    /// spin speed. clipIndex must be a valid index into myClips.
     /// </summary>
-    public void SetAudio(int audioint)
+    public void SetAudio(int clipIndex)
     {       
-        GetComponent<AudioSource>().clip = myClips[audioint];
+        GetComponent<AudioSource>().clip = myClips[clipIndex];
         GetComponent<AudioSource>().Play();
     }
     public void SetButtonAudio()

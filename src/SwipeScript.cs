@@ -118,12 +118,12 @@ public class SwipeScript : MonoBehaviour {
         xpBar.fillAmount = count / (float)PlayerPrefs.GetInt("ExpectedSwipes");
         xp.text = " X " + PlayerPrefs.GetInt("Xp").ToString();
         mytext.text = "SWIPES LEFT : " + numberofSwipes.ToString();
-        float newPitch = Mathf.Abs(GetComponent<Rigidbody2D>().angularVelocity);
+        float spinSpeed = Mathf.Abs(GetComponent<Rigidbody2D>().angularVelocity);
         // The clamp at 3000 caps the target pitch at 2 and the volume at 1. Lerping by deltaTime
         // eases pitch changes instead of jumping.
-        if (newPitch > 3000) newPitch = 3000;
-        GameObject.Find("Sounds").GetComponent<AudioSource>().pitch = Mathf.Lerp(GameObject.Find("Sounds").GetComponent<AudioSource>().pitch, newPitch / 1500, Time.deltaTime);
-        GameObject.Find("Sounds").GetComponent<AudioSource>().volume = newPitch / 3000;
+        if (spinSpeed > 3000) spinSpeed = 3000;
+        GameObject.Find("Sounds").GetComponent<AudioSource>().pitch = Mathf.Lerp(GameObject.Find("Sounds").GetComponent<AudioSource>().pitch, spinSpeed / 1500, Time.deltaTime);
+        GameObject.Find("Sounds").GetComponent<AudioSource>().volume = spinSpeed / 3000;
         // Swiped is set by a valid swipe, so retry appears only after the player has flicked and
         // the spinner has come to rest. A torque wakes the body at once but turns it only at the
         // next physics step, so sleep, not a zero velocity, tells that it has stopped.
